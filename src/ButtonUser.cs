@@ -1,0 +1,238 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.ComponentModel;
+
+namespace ButtonUser
+{
+    /// <summary>
+    /// Button subclass that paints itself; every paint picks one look from the last recorded mouse
+    /// state, and a disabled control always gets the grey look.
+    /// </summary>
+    public class ButtonUser : Button
+    {
+        private ButtonUser.ButtonState buttonState;
+        private Color gradientColor;
+        /// <summary>
+        /// Only mouseEnter and mouseDown get their own look; mouseCancel and mouseLeave both fall
+        /// through to the resting gradient unless the control is disabled.
+        /// </summary>
+        private enum ButtonState
+        {
+            mouseCancel, mouseEnter, mouseDown, mouseLeave
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+        }
+
+        private System.ComponentModel.IContainer components = null;
+        private Image chickimage = null;
+
+        public ButtonUser()
+        {
+            InitializeComponent();
+            gradientColor = Color.FromArgb(226, 251, 255);
+            // Without UserPaint the base Button would draw its own face and OnPaint's drawing
+            // would not be the only look shown.
+            this.SetStyle(ControlStyles.UserPaint, true);
+            this.Cursor = Cursors.Hand;
+        }
+
+        [DefaultValue(typeof(Color), "226, 251, 255")]
+        [Description(" 定义按钮背景渐变色")]
+        public Color GradientColor
+        {
+            get
+            {
+                return gradientColor;
+            }
+            set
+            {
+                // Assigning does not call Invalidate, so a new colour appears only on the next
+                // repaint.
+                if (!gradientColor.Equals(value))
+                {
+                    gradientColor = value;
+                }
+            }
+        }
+
+        [Description("点击时的图像")]
+        [DefaultValue(typeof(Image), null)]
+        public Image ChickImage
+        {
+            get
+            {
+                return chickimage;
+            }
+            set
+            {
+                chickimage = value;
+            }
+        }
+
+        protected override void OnMouseEnter(EventArgs e)
+        {
+            buttonState = ButtonUser.ButtonState.mouseEnter;
+            this.Invalidate();
+            base.OnMouseEnter(e);
+        }
+
+        protected override void OnMouseDown(MouseEventArgs mevent)
+        {
+            buttonState = ButtonUser.ButtonState.mouseDown;
+            this.Invalidate();
+            base.OnMouseDown(mevent);
+            // Raises Click on press rather than on release, so handlers run while the button still
+            // shows the pressed look.
+            this.OnClick(mevent);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs mevent)
+        {
+            buttonState = ButtonUser.ButtonState.mouseLeave;
+            this.Invalidate();
+            base.OnMouseDown(mevent);
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            buttonState = ButtonUser.ButtonState.mouseLeave;
+            this.Invalidate();
+            base.OnMouseLeave(e);
+        }
+
+        protected override void OnPaint(PaintEventArgs pevent)
+        {
+            // Clears the clip area with the parent's colour first so the one-pixel rim left by
+            // ReturnRectangle blends into the parent; this assumes Parent is not null.
+            pevent.Graphics.FillRectangle(new SolidBrush(this.Parent.BackColor), pevent.ClipRectangle);
+
+            if (!this.Enabled)
+            {
+                // Setting the state here means re-enabling the control repaints with the resting
+                // look rather than the last hover or press.
+                buttonState = ButtonState.mouseCancel;
+                DrawButton_mouseCancel(pevent.Graphics);
+            }
+            else if (buttonState == ButtonUser.ButtonState.mouseEnter)
+            {
+                DrawButton_mouseEnter(pevent.Graphics);
+            }
+            else if (buttonState == ButtonUser.ButtonState.mouseDown)
+            {
+                DrawButton_mouseDown(pevent.Graphics);
+            }
+            else
+            {
+                DrawButton_mouseLeave(pevent.Graphics);
+            }
+            DrawLine(pevent.Graphics);
+            DrawString(pevent.Graphics);
+        }
+
+        //绘制区域
+        private Rectangle ReturnRectangle()
+        {
+            // Insets by one pixel on every side; a 100x30 button is filled at (1,1) with size
+            // 98x28.
+            return new Rectangle(1, 1, this.Width - 2, this.Height - 2);
+        }
+
+        //Button不可用时的画笔
+        private Brush RetrunCancelBrush()
+        {
+            return new SolidBrush(Color.FromArgb(230, 230, 230));
+        }
+
+        //Button mouseenter画笔
+        private Brush RetrunMoveBrush()
+        {
+            return new SolidBrush(gradientColor);
+        }
+
+        //Button mouseleave 画笔
+        private Brush RetrunBrush()
+        {
+            return new LinearGradientBrush(this.ClientRectangle, Color.White, gradientColor, LinearGradientMode.Vertical);
+        }
+
+        //Drawing Button mouseCancel
+        private void DrawButton_mouseCancel(Graphics graphics)
+        {
+            graphics.FillRectangle(RetrunCancelBrush(), ReturnRectangle());
+        }
+
+        //Drawing Button mouseLeave
+        private void DrawButton_mouseLeave(Graphics graphics)
+        {
+            graphics.FillRectangle(RetrunBrush(), ReturnRectangle());
+            if (this.BackgroundImage != null)
+            {
+                // Stretched one pixel past the control on both axes, so the image covers the inset
+                // rim.
+                Bitmap image = new Bitmap(BackgroundImage, Width + 1, Height + 1);
+                graphics.DrawImage(image, 0, 0);
+            }
+
+        }
+        //Drawing Button mouseEnter
+        private void DrawButton_mouseEnter(Graphics graphics)
+        {
+            Brush brush = RetrunMoveBrush();
+            graphics.FillRectangle(brush, ReturnRectangle());
+            if (this.BackgroundImage != null)
+            {
+                // Hover image is shrunk by 4 and offset by 2, leaving a 2-pixel border of the
+                // hover colour.
+                Bitmap image = new Bitmap(this.BackgroundImage, Width - 4, Height - 4);
+
+                graphics.DrawImage(image, 2, 2);
+            }
+        }
+
+        private void DrawButton_mouseDown(Graphics graphics)
+        {
+            graphics.FillRectangle(RetrunCancelBrush(), ReturnRectangle());
+            if (chickimage != null)
+            {
+                Bitmap image = new Bitmap(chickimage, Width, Height);
+                graphics.DrawImage(image, 0, 0);
+            }
+        }
+
+        private void DrawLine(Graphics graphics)
+        {
+        }
+
+        //字符
+        private void DrawString(Graphics graphics)
+        {
+            Font font = this.Font;
+            //计算文字长宽
+            SizeF sizef = graphics.MeasureString(this.Text, this.Font);
+
+            // Centres the text; for width 100 and text width 40 the x is 30, and y is moved down
+            // one pixel.
+            Point p1 = new Point(Convert.ToInt16((this.Width - sizef.Width) / 2), Convert.ToInt16((this.Height - sizef.Height) / 2 + 1));
+            // Shadow point sits one pixel right and one lower than the text, and is drawn first so
+            // the text lies on top of it.
+            Point p2 = new Point(Convert.ToInt16((this.Width - sizef.Width) / 2 + 1), Convert.ToInt16((this.Height - sizef.Height) / 2 + 2));
+          
+            graphics.DrawString(this.Text, this.Font, new SolidBrush(Color.FromArgb(255, 255, 255)), p2);
+            graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), p1);
+        }
+    }
+}
