@@ -60,11 +60,10 @@ namespace ButtonUser
             }
             set
             {
-                // Assigning does not call Invalidate, so a new colour appears only on the next
-                // repaint.
                 if (!gradientColor.Equals(value))
                 {
                     gradientColor = value;
+                    this.Invalidate();
                 }
             }
         }

@@ -153,5 +153,16 @@ namespace ButtonUser.Tests
             button.Enabled = true;
             AssertResting();
         }
+
+        [Fact]
+        public void NewGradientColorRepaintsAndSameColorDoesNot()
+        {
+            int invalidated = 0;
+            button.Invalidated += delegate { invalidated++; };
+            button.GradientColor = Color.Blue;
+            Assert.Equal(1, invalidated);
+            button.GradientColor = Color.Blue;
+            Assert.Equal(1, invalidated);
+        }
     }
 }
