@@ -91,10 +91,7 @@ namespace ButtonUser.Tests
             bool textSeen = false;
             for (int x = 0; x < bitmap.Width; x++)
             {
-                for (int y = 0; y < bitmap.Height; y++)
-                {
-                    textSeen |= bitmap.GetPixel(x, y).ToArgb() == Color.Lime.ToArgb();
-                }
+                textSeen |= bitmap.GetPixel(x, 15).ToArgb() == Color.Lime.ToArgb();
             }
             Assert.True(textSeen);
 
