@@ -39,6 +39,7 @@ namespace ButtonUser
 
         private System.ComponentModel.IContainer components = null;
         private Image chickimage = null;
+        private bool mouseUp = false;
 
         public ButtonUser()
         {
@@ -103,7 +104,25 @@ namespace ButtonUser
         {
             buttonState = ButtonUser.ButtonState.mouseLeave;
             this.Invalidate();
-            base.OnMouseDown(mevent);
+            // Click was already raised on press, so OnClick drops the one the base Button raises
+            // on release.
+            mouseUp = true;
+            try
+            {
+                base.OnMouseUp(mevent);
+            }
+            finally
+            {
+                mouseUp = false;
+            }
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            if (!mouseUp)
+            {
+                base.OnClick(e);
+            }
         }
 
         protected override void OnMouseLeave(EventArgs e)

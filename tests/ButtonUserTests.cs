@@ -122,8 +122,10 @@ namespace ButtonUser.Tests
         [Fact]
         public void PressRaisesOneClickAndShowsGreyThenChickImage()
         {
-            int clicks = 0;
+            int clicks = 0, downs = 0, ups = 0;
             button.Click += delegate { clicks++; };
+            button.MouseDown += delegate { downs++; };
+            button.MouseUp += delegate { ups++; };
             button.Down();
             Assert.Equal(1, clicks);
             AssertNear(grey, Draw().GetPixel(5, 1));
@@ -135,6 +137,8 @@ namespace ButtonUser.Tests
 
             button.Up();
             Assert.Equal(1, clicks);
+            Assert.Equal(1, downs);
+            Assert.Equal(1, ups);
             AssertResting();
         }
 
