@@ -201,8 +201,10 @@ namespace ButtonUser
             {
                 // Stretched one pixel past the control on both axes, so the image covers the inset
                 // rim.
-                Bitmap image = new Bitmap(BackgroundImage, Width + 1, Height + 1);
-                graphics.DrawImage(image, 0, 0);
+                using (Bitmap image = new Bitmap(BackgroundImage, Width + 1, Height + 1))
+                {
+                    graphics.DrawImage(image, 0, 0);
+                }
             }
 
         }
@@ -215,9 +217,10 @@ namespace ButtonUser
             {
                 // Hover image is shrunk by 4 and offset by 2, leaving a 2-pixel border of the
                 // hover colour.
-                Bitmap image = new Bitmap(this.BackgroundImage, Width - 4, Height - 4);
-
-                graphics.DrawImage(image, 2, 2);
+                using (Bitmap image = new Bitmap(this.BackgroundImage, Width - 4, Height - 4))
+                {
+                    graphics.DrawImage(image, 2, 2);
+                }
             }
         }
 
@@ -226,8 +229,10 @@ namespace ButtonUser
             graphics.FillRectangle(RetrunCancelBrush(), ReturnRectangle());
             if (chickimage != null)
             {
-                Bitmap image = new Bitmap(chickimage, Width, Height);
-                graphics.DrawImage(image, 0, 0);
+                using (Bitmap image = new Bitmap(chickimage, Width, Height))
+                {
+                    graphics.DrawImage(image, 0, 0);
+                }
             }
         }
 
