@@ -136,7 +136,10 @@ namespace ButtonUser
         {
             // Clears the clip area with the parent's colour first so the one-pixel rim left by
             // ReturnRectangle blends into the parent; this assumes Parent is not null.
-            pevent.Graphics.FillRectangle(new SolidBrush(this.Parent.BackColor), pevent.ClipRectangle);
+            using (Brush brush = new SolidBrush(this.Parent.BackColor))
+            {
+                pevent.Graphics.FillRectangle(brush, pevent.ClipRectangle);
+            }
 
             if (!this.Enabled)
             {
@@ -190,13 +193,19 @@ namespace ButtonUser
         //Drawing Button mouseCancel
         private void DrawButton_mouseCancel(Graphics graphics)
         {
-            graphics.FillRectangle(RetrunCancelBrush(), ReturnRectangle());
+            using (Brush brush = RetrunCancelBrush())
+            {
+                graphics.FillRectangle(brush, ReturnRectangle());
+            }
         }
 
         //Drawing Button mouseLeave
         private void DrawButton_mouseLeave(Graphics graphics)
         {
-            graphics.FillRectangle(RetrunBrush(), ReturnRectangle());
+            using (Brush brush = RetrunBrush())
+            {
+                graphics.FillRectangle(brush, ReturnRectangle());
+            }
             if (this.BackgroundImage != null)
             {
                 // Stretched one pixel past the control on both axes, so the image covers the inset
@@ -211,8 +220,10 @@ namespace ButtonUser
         //Drawing Button mouseEnter
         private void DrawButton_mouseEnter(Graphics graphics)
         {
-            Brush brush = RetrunMoveBrush();
-            graphics.FillRectangle(brush, ReturnRectangle());
+            using (Brush brush = RetrunMoveBrush())
+            {
+                graphics.FillRectangle(brush, ReturnRectangle());
+            }
             if (this.BackgroundImage != null)
             {
                 // Hover image is shrunk by 4 and offset by 2, leaving a 2-pixel border of the
@@ -226,7 +237,10 @@ namespace ButtonUser
 
         private void DrawButton_mouseDown(Graphics graphics)
         {
-            graphics.FillRectangle(RetrunCancelBrush(), ReturnRectangle());
+            using (Brush brush = RetrunCancelBrush())
+            {
+                graphics.FillRectangle(brush, ReturnRectangle());
+            }
             if (chickimage != null)
             {
                 using (Bitmap image = new Bitmap(chickimage, Width, Height))
@@ -254,8 +268,11 @@ namespace ButtonUser
             // the text lies on top of it.
             Point p2 = new Point(Convert.ToInt16((this.Width - sizef.Width) / 2 + 1), Convert.ToInt16((this.Height - sizef.Height) / 2 + 2));
           
-            graphics.DrawString(this.Text, this.Font, new SolidBrush(Color.FromArgb(255, 255, 255)), p2);
-            graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), p1);
+            using (Brush shadow = new SolidBrush(Color.FromArgb(255, 255, 255)), brush = new SolidBrush(this.ForeColor))
+            {
+                graphics.DrawString(this.Text, this.Font, shadow, p2);
+                graphics.DrawString(this.Text, this.Font, brush, p1);
+            }
         }
     }
 }
