@@ -173,19 +173,19 @@ namespace ButtonUser
         }
 
         //Button不可用时的画笔
-        private Brush RetrunCancelBrush()
+        private Brush ReturnCancelBrush()
         {
             return new SolidBrush(Color.FromArgb(230, 230, 230));
         }
 
         //Button mouseenter画笔
-        private Brush RetrunMoveBrush()
+        private Brush ReturnMoveBrush()
         {
             return new SolidBrush(gradientColor);
         }
 
         //Button mouseleave 画笔
-        private Brush RetrunBrush()
+        private Brush ReturnBrush()
         {
             return new LinearGradientBrush(this.ClientRectangle, Color.White, gradientColor, LinearGradientMode.Vertical);
         }
@@ -193,7 +193,7 @@ namespace ButtonUser
         //Drawing Button mouseCancel
         private void DrawButton_mouseCancel(Graphics graphics)
         {
-            using (Brush brush = RetrunCancelBrush())
+            using (Brush brush = ReturnCancelBrush())
             {
                 graphics.FillRectangle(brush, ReturnRectangle());
             }
@@ -202,7 +202,7 @@ namespace ButtonUser
         //Drawing Button mouseLeave
         private void DrawButton_mouseLeave(Graphics graphics)
         {
-            using (Brush brush = RetrunBrush())
+            using (Brush brush = ReturnBrush())
             {
                 graphics.FillRectangle(brush, ReturnRectangle());
             }
@@ -220,7 +220,7 @@ namespace ButtonUser
         //Drawing Button mouseEnter
         private void DrawButton_mouseEnter(Graphics graphics)
         {
-            using (Brush brush = RetrunMoveBrush())
+            using (Brush brush = ReturnMoveBrush())
             {
                 graphics.FillRectangle(brush, ReturnRectangle());
             }
@@ -237,7 +237,7 @@ namespace ButtonUser
 
         private void DrawButton_mouseDown(Graphics graphics)
         {
-            using (Brush brush = RetrunCancelBrush())
+            using (Brush brush = ReturnCancelBrush())
             {
                 graphics.FillRectangle(brush, ReturnRectangle());
             }
