@@ -257,7 +257,6 @@ namespace ButtonUser
         //字符
         private void DrawString(Graphics graphics)
         {
-            Font font = this.Font;
             //计算文字长宽
             SizeF sizef = graphics.MeasureString(this.Text, this.Font);
 
