@@ -267,7 +267,7 @@ namespace ButtonUser
             // the text lies on top of it.
             Point p2 = new Point(Convert.ToInt16((this.Width - sizef.Width) / 2 + 1), Convert.ToInt16((this.Height - sizef.Height) / 2 + 2));
           
-            using (Brush shadow = new SolidBrush(Color.FromArgb(255, 255, 255)), brush = new SolidBrush(this.ForeColor))
+            using (Brush shadow = new SolidBrush(Color.White), brush = new SolidBrush(this.ForeColor))
             {
                 graphics.DrawString(this.Text, this.Font, shadow, p2);
                 graphics.DrawString(this.Text, this.Font, brush, p1);
