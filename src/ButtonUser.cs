@@ -262,15 +262,15 @@ namespace ButtonUser
 
             // Centres the text; for width 100 and text width 40 the x is 30, and y is moved down
             // one pixel.
-            Point p1 = new Point(Convert.ToInt16((this.Width - sizef.Width) / 2), Convert.ToInt16((this.Height - sizef.Height) / 2 + 1));
+            Point textPoint = new Point(Convert.ToInt16((this.Width - sizef.Width) / 2), Convert.ToInt16((this.Height - sizef.Height) / 2 + 1));
             // Shadow point sits one pixel right and one lower than the text, and is drawn first so
             // the text lies on top of it.
-            Point p2 = new Point(Convert.ToInt16((this.Width - sizef.Width) / 2 + 1), Convert.ToInt16((this.Height - sizef.Height) / 2 + 2));
+            Point shadowPoint = new Point(Convert.ToInt16((this.Width - sizef.Width) / 2 + 1), Convert.ToInt16((this.Height - sizef.Height) / 2 + 2));
           
             using (Brush shadow = new SolidBrush(Color.White), brush = new SolidBrush(this.ForeColor))
             {
-                graphics.DrawString(this.Text, this.Font, shadow, p2);
-                graphics.DrawString(this.Text, this.Font, brush, p1);
+                graphics.DrawString(this.Text, this.Font, shadow, shadowPoint);
+                graphics.DrawString(this.Text, this.Font, brush, textPoint);
             }
         }
     }
